@@ -1,6 +1,5 @@
 namespace PGS325CL.Provider
 {
-    using PGS325CL.Resources;
     using System;
     using System.Collections.Generic;
     using System.Configuration;

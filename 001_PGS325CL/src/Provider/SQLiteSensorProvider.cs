@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SDK4.IO;
 
 namespace PGS325CL.Provider
 {

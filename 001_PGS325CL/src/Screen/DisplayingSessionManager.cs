@@ -1,7 +1,6 @@
 namespace PGS325CL.Screen
 {
     using PGS325CL.Provider;
-    using PGS325CL.Resources;
     using SDKLibrary;
     using System;
     using System.Collections.Generic;
