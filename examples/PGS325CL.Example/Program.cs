@@ -28,7 +28,7 @@ namespace PGS325CL.Example
             SQLiteControllerProvider controllers = new SQLiteControllerProvider("data source=pgs.db");
             controllers.MigrateDB();
             string mac = "a1b2c3d4e5f6";
-            ControllerNode controller = controllers.GetDeviceByMAC(mac) ?? new ControllerNode() { ip = "192.168.1.94", mac = mac, device_id = 1, scan_ultrasonic = 1 };
+            ControllerNode controller = controllers.GetDeviceByMAC(mac) ?? new ControllerNode() { ip = "127.0.0.1", mac = mac, device_id = 1, scan_ultrasonic = 1 };
             controllers.AddOrUpdateDevice(controller, user);
 
             SQLiteSensorProvider sensors = new SQLiteSensorProvider("data source=pgs.db");
