@@ -152,11 +152,11 @@ namespace PGS325Client
                 BizObject.CurrentUser = new UserNode(Config.clientConfig.User, Config.clientConfig.Password, long.MaxValue);
             }
             SimpleLog.Log($"Current User: {BizObject.CurrentUser.Text}");
-            // Studio and both simulators need WMG authority, settings and copy need admin
+            // Studio and both simulators need symenex authority, settings and copy need admin
             // authority, and all of them also need a login.
-            tsbtnReportStudio.Visible = isLoggedin && BizObject.IsAuthoWMG;
-            tsbtnReportSimulate.Visible = isLoggedin && BizObject.IsAuthoWMG;
-            tsbtnPostoMotorSimulate.Visible = isLoggedin && BizObject.IsAuthoWMG;
+            tsbtnReportStudio.Visible = isLoggedin && BizObject.IsAuthoSYMENEX;
+            tsbtnReportSimulate.Visible = isLoggedin && BizObject.IsAuthoSYMENEX;
+            tsbtnPostoMotorSimulate.Visible = isLoggedin && BizObject.IsAuthoSYMENEX;
             tsbtnSettings.Visible = isLoggedin && BizObject.IsAuthoAdmin;
             tsbtnCopy.Visible = isLoggedin && BizObject.IsAuthoAdmin;
         }
@@ -872,7 +872,7 @@ namespace PGS325Client
 
         private void tsbtnReportStudio_Click(object sender, EventArgs e)
         {
-            if (BizObject.IsAuthoWMG) {
+            if (BizObject.IsAuthoSYMENEX) {
                 FrmReportStudio rs = new FrmReportStudio(this);
                 rs.Show();
             }
@@ -969,8 +969,8 @@ namespace PGS325Client
 
         public void ToggleSimulate(bool targetSimulate = true)
         {
-            // Requires WMG authority. Asking for the state already in effect does nothing.
-            if (BizObject.IsAuthoWMG) { 
+            // Requires symenex authority. Asking for the state already in effect does nothing.
+            if (BizObject.IsAuthoSYMENEX) { 
                 if (targetSimulate == isSimulate)
                     return;
 
