@@ -358,7 +358,7 @@ namespace PGS325Client
 
         private void KeepAuthtokenAndVerification(String data)
         {
-            var re = new System.Text.RegularExpressions.Regex(@"authtoken:([0-9abcdefABCDEF]+) ([a-zA-Z]{4}) ([0-9]*)");
+            var re = new System.Text.RegularExpressions.Regex(@"authtoken:([0-9abcdefABCDEF]+) ([a-zA-Z]{4,5}) ([0-9]*)");
             var matches = re.Match(data);
             if (matches != null && matches.Success)
             {
