@@ -291,7 +291,7 @@ namespace PGS325Client
             {
                 try
                 {
-                    Task.Delay(2000);
+                    Task.Delay(2000).Wait();
                     Action action = () =>
                     {
                         // update server status images
@@ -757,7 +757,7 @@ namespace PGS325Client
         private void DisplayNotActiveMap()
         {
             Action action = () => {
-                DrawCanonicalMap("state:00000000000000000000000000000000000000000000000000000000000000000000000000000000 m0a0c0 00.00.00.00", true);
+                DrawCanonicalMap("state:00000000000000000000000000000000000000000000000000000000000000000000000000000000 00a0c0 00.00.00.00", true);
 
                 Image img;
                 lock (lockObject)

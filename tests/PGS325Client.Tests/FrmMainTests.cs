@@ -119,6 +119,20 @@ namespace PGS325Client.Tests
         }
 
         [Fact]
+        public void UnverifiedStateShowsTheNotActiveMap()
+        {
+            WithForm(f =>
+            {
+                Call(f, "DisplayMap", Line, true);
+
+                var picture = Get<PictureBox>(f, "picture");
+                WaitFor(() => picture.Image != null);
+                var rows = Get<ListView>(f, "lvControllers").Items.Cast<ListViewItem>();
+                Assert.DoesNotContain(rows, r => r.Text == Mac);
+            });
+        }
+
+        [Fact]
         public void ControllersSortByClickedColumn()
         {
             WithForm(f =>
