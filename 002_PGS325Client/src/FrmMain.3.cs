@@ -52,7 +52,9 @@ namespace PGS325Client
 
             // load building master image
             SimpleLog.Log($"Load as built map({curMap.gifPath}).");
-            mapOrgImage = new Bitmap(curMap.gifPath);
+            // Held as 32 bpp ARGB: Graphics.FromImage fails on an indexed (GIF) plan.
+            using (Bitmap plan = new Bitmap(curMap.gifPath))
+                mapOrgImage = new Bitmap(plan);
             pbImg.BackgroundImage = (Bitmap)mapOrgImage.Clone();
             ZoomRefresh();
         }

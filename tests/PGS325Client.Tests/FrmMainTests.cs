@@ -2,6 +2,7 @@ using PGS325CL;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -165,17 +166,38 @@ namespace PGS325Client.Tests
                 Assert.True(c.R > 200 && c.G < 180, $"slot not drawn red: {c}");
             }, dir =>
             {
-                using (Bitmap plan = new Bitmap(200, 100))
-                {
-                    using (Graphics g = Graphics.FromImage(plan))
-                        g.Clear(Color.White);
-                    plan.Save(Path.Combine(dir, "plan.png"));
-                }
-                File.WriteAllText(Path.Combine(dir, "map.json"),
-                    "{\"maps\":[{\"gifPath\":\"plan.png\",\"slots\":[{\"key\":\"" + key + "\",\"points\":[[10,10],[50,10],[50,40],[10,40]]}]}]}");
+                WriteMapProject(dir, key, "plan.png", ImageFormat.Png);
                 File.WriteAllText(Path.Combine(dir, "report.json"), "{\"slides\":[{\"name\":\"L1\",\"sensors\":[\"" + key + "\"]}]}");
-                Config.clientConfig.MapFilePath = Path.Combine(dir, "map.json");
             });
+        }
+
+        // A white 200 x 100 plan with one slot at (10,10)-(50,40).
+        static void WriteMapProject(string dir, string key, string planName, ImageFormat format)
+        {
+            using (Bitmap plan = new Bitmap(200, 100))
+            {
+                using (Graphics g = Graphics.FromImage(plan))
+                    g.Clear(Color.White);
+                plan.Save(Path.Combine(dir, planName), format);
+            }
+            File.WriteAllText(Path.Combine(dir, "map.json"),
+                "{\"maps\":[{\"gifPath\":\"" + planName + "\",\"slots\":[{\"key\":\"" + key + "\",\"points\":[[10,10],[50,10],[50,40],[10,40]]}]}]}");
+            Config.clientConfig.MapFilePath = Path.Combine(dir, "map.json");
+        }
+
+        [Fact]
+        public void MapTabShowsGifPlanWithItsSlots()
+        {
+            WithForm(f =>
+            {
+                Get<TabControl>(f, "tabControl1").SelectedTab = Get<TabPage>(f, "tbMap");
+                var pbImg = Get<PictureBox>(f, "pbImg");
+                // The first paint draws the offline slot (grey) onto a copy of the plan; an
+                // indexed plan fails in that paint and the slot never shows.
+                WaitFor(() => ((Bitmap)pbImg.BackgroundImage).GetPixel(30, 25).R < 220);
+                Assert.True(((Bitmap)pbImg.BackgroundImage).GetPixel(150, 70).R > 240, "plan not shown");
+                Assert.Equal(new Size(200, 100), pbImg.Size);
+            }, dir => WriteMapProject(dir, Mac + ".A0", "plan.gif", ImageFormat.Gif));
         }
 
         [Fact]
