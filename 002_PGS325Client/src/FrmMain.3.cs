@@ -140,24 +140,29 @@ namespace PGS325Client
         {
             lock (toDrawLocs)
             {
-                // Each draw starts from a fresh copy of the original plan, draws the pending
-                // locations and clears them. The background changes only when something was
-                // pending.
+                // Each draw starts from a fresh copy of the original plan and, when locations are
+                // pending, draws every slot of the map in its current state and clears the pending
+                // list. The background changes only when something was pending.
                 Bitmap img = (Bitmap)mapOrgImage.Clone();
 
                 using (Graphics graphicsImage = Graphics.FromImage(img))
                 {
                     if (toDrawLocs != null && toDrawLocs.Count() > 0) {
                         SimpleLog.Log($"Draw as built map locations({toDrawLocs.Count()}).");
-                        foreach (var loc in toDrawLocs) {
+                        foreach (var loc in curMap.slots) {
                             graphicsImage.DrawPath(loc.StatePen, loc.path);
                             graphicsImage.FillPath(loc.StateBrush, loc.path);
                         }
                         toDrawLocs.Clear();
                         // apply
+                        Image shown = pbImg.BackgroundImage;
                         pbImg.BackgroundImage = img;
+                        shown?.Dispose();
                     }
                 }
+                // The copy is released when nothing was pending.
+                if (pbImg.BackgroundImage != img)
+                    img.Dispose();
             }
         }
 
@@ -177,7 +182,7 @@ namespace PGS325Client
                 {
                     isDragging = true;
                     lastScreenPoint = pbImg.PointToScreen(e.Location);
-                    initialMouseLocation = e.Location;
+                    initialMouseLocation = lastScreenPoint;
                     initialAutoScrollPosition = p.AutoScrollPosition;
                     p.Cursor = Cursors.SizeAll;
                 }
@@ -211,9 +216,9 @@ namespace PGS325Client
                         return;
                     lastScreenPoint = currentScreenPoint;
 
-                    // Calculate delta
-                    int deltaX = e.X - initialMouseLocation.X;
-                    int deltaY = e.Y - initialMouseLocation.Y;
+                    // Calculate delta on the screen: the box itself moves while it scrolls.
+                    int deltaX = currentScreenPoint.X - initialMouseLocation.X;
+                    int deltaY = currentScreenPoint.Y - initialMouseLocation.Y;
 
                     int iThreshold = 20;
                     // The first 20 px of a drag do not scroll, so a plain click does not shift the

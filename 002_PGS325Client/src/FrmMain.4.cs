@@ -40,7 +40,8 @@ namespace PGS325Client
         public void OnScreens(PGSProtocol req, PGSProtocol res)
         {
             // Replaces the whole list, where each '|'-separated entry is one device's JSON.
-            screensList.Clear();
+            lock (screensList)
+                screensList.Clear();
             var devs = res.response.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var d in devs)
             {
@@ -129,7 +130,8 @@ namespace PGS325Client
             }
 
             // Light green marks an online screen and misty rose an offline one.
-            return ResizeToFit(boxImage, w, h, screensList[index].isOnLine ? Color.LightGreen : Color.MistyRose);
+            using (boxImage)
+                return ResizeToFit(boxImage, w, h, screensList[index].isOnLine ? Color.LightGreen : Color.MistyRose);
         }
 
         private string RenderSlideName(int index)
@@ -172,6 +174,7 @@ namespace PGS325Client
                 // fill with backColor
                 Brush brush = new SolidBrush(bgColor);
                 g.FillRectangle(brush, new Rectangle(0, 0, liw, lih));
+                brush.Dispose();
 
                 // draw original image
                 g.DrawImage(img, x, y, newWidth, newHeight);
@@ -183,6 +186,7 @@ namespace PGS325Client
                 // colour, so the frame shows the status colour.
                 Pen pen = new Pen(bgColor, 20 * ratio);
                 g.DrawRectangle(pen, rect);
+                pen.Dispose();
             }
 
             return bg;

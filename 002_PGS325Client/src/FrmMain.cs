@@ -177,6 +177,8 @@ namespace PGS325Client
             session.OnVerificationChanged -= OnVerify;
             session.OnLicenseReady -= OnLicense;
             session.OnServerError -= OnServerError;
+            session.OnRelogin -= OnRelogin;
+            session.OnLoggedIn -= OnLoggedIn;
 
             // unwire window
             Throttling.OnBreath -= OnScreensListChanged;
@@ -712,7 +714,9 @@ namespace PGS325Client
                     }
 
                     graphicsImage.DrawString($"{DateTime.Now.ToString("yyyyMMdd HH:mm:ss")} | {ip} | {mac}", drawFont, drawBrush, new Rectangle(slotWidth, picture.Height - slotHeight, slotWidth * 17, slotHeight));
+                    Image shown = picture.Image;
                     picture.Image = img;
+                    shown?.Dispose();
                 }
             }
         }

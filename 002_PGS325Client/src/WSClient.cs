@@ -302,6 +302,9 @@ namespace PGS325Client
                 };
 
                 ws.Connect();
+                // A connect that fails never opens, so the heartbeat starts again to retry it.
+                if (!IsConnected)
+                    StartHeartBeat();
             }
         }
 

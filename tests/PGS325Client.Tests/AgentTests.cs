@@ -57,12 +57,7 @@ namespace PGS325Client.Tests
         /// </summary>
         WSClient Connect(string password)
         {
-            Config.clientConfig.TenetServerIP = "127.0.0.1";
-            Config.clientConfig.PGS_Port = port;
-            Config.clientConfig.PGS_SVC_PATH = "/pgs";
-            Config.clientConfig.User = "op";
-            Config.clientConfig.Password = password;
-            var client = new WSClient();
+            var client = NewClient(password);
             var loggedIn = new ManualResetEvent(false);
             var stated = new ManualResetEvent(false);
             client.OnLoggedIn += (req, res) => loggedIn.Set();
@@ -72,6 +67,16 @@ namespace PGS325Client.Tests
             if (client.IsAuthenticated)
                 Assert.True(stated.WaitOne(Wait), "no state");
             return client;
+        }
+
+        WSClient NewClient(string password)
+        {
+            Config.clientConfig.TenetServerIP = "127.0.0.1";
+            Config.clientConfig.PGS_Port = port;
+            Config.clientConfig.PGS_SVC_PATH = "/pgs";
+            Config.clientConfig.User = "op";
+            Config.clientConfig.Password = password;
+            return new WSClient();
         }
 
         [Fact]
@@ -125,6 +130,20 @@ namespace PGS325Client.Tests
             Assert.Equal("C16-A0001", info.deviceId);
             Assert.Equal(10001, info.port);
             Assert.True(info.isOnLine);
+            client.Disconnect();
+        }
+
+        [Fact]
+        public void ConnectWhileTheAgentIsDownLeavesTheHeartbeatToRetry()
+        {
+            agent.Stop();
+            var client = NewClient("secret");
+            client.Init();
+            Assert.NotNull(client.heartBeatTimer);
+            // the heartbeat's own retry opens a new socket
+            client.Connect();
+            Assert.Equal(2, client.ConnectedCount);
+            Assert.NotNull(client.heartBeatTimer);
             client.Disconnect();
         }
 

@@ -154,7 +154,7 @@ namespace PGS325Client.Tests
         [Fact]
         public void SensorStateReachesBuildingMapSlot()
         {
-            string key = $"{Mac}.A1";
+            string key = $"{Mac}.A1", other = "b1b2b3b4b5b6.A0";
             WithForm(f =>
             {
                 Call(f, "DrawMaps", Line, true);
@@ -162,17 +162,22 @@ namespace PGS325Client.Tests
                 MapLocation slot = Get<Map>(f, "curMap").GetSlotByKey(key);
                 WaitFor(() => slot.isOccupied);
                 Assert.True(slot.isOnline);
-                Color c = ((Bitmap)Get<PictureBox>(f, "pbImg").BackgroundImage).GetPixel(30, 25);
-                Assert.True(c.R > 200 && c.G < 180, $"slot not drawn red: {c}");
+                Func<int, Color> pixel = x => ((Bitmap)Get<PictureBox>(f, "pbImg").BackgroundImage).GetPixel(x, 25);
+                Assert.True(pixel(30).R > 200 && pixel(30).G < 180, $"slot not drawn red: {pixel(30)}");
+
+                // A later batch from another controller draws its free slot and keeps this one.
+                Call(f, "DrawMaps", $"state:80{new string('0', 78)} b1b2b3b4b5b6 127.0.0.3", true);
+                WaitFor(() => pixel(90).G > pixel(90).R + 40);
+                Assert.True(pixel(30).R > 200 && pixel(30).G < 180, $"slot erased: {pixel(30)}");
             }, dir =>
             {
-                WriteMapProject(dir, key, "plan.png", ImageFormat.Png);
-                File.WriteAllText(Path.Combine(dir, "report.json"), "{\"slides\":[{\"name\":\"L1\",\"sensors\":[\"" + key + "\"]}]}");
+                WriteMapProject(dir, "plan.png", ImageFormat.Png, key, other);
+                File.WriteAllText(Path.Combine(dir, "report.json"), "{\"slides\":[{\"name\":\"L1\",\"sensors\":[\"" + key + "\",\"" + other + "\"]}]}");
             });
         }
 
-        // A white 200 x 100 plan with one slot at (10,10)-(50,40).
-        static void WriteMapProject(string dir, string key, string planName, ImageFormat format)
+        // A white 200 x 100 plan with a slot for each key at (10,10)-(50,40), then 60 px further right.
+        static void WriteMapProject(string dir, string planName, ImageFormat format, params string[] keys)
         {
             using (Bitmap plan = new Bitmap(200, 100))
             {
@@ -180,8 +185,9 @@ namespace PGS325Client.Tests
                     g.Clear(Color.White);
                 plan.Save(Path.Combine(dir, planName), format);
             }
+            var slots = keys.Select((key, i) => $"{{\"key\":\"{key}\",\"points\":[[{10 + 60 * i},10],[{50 + 60 * i},10],[{50 + 60 * i},40],[{10 + 60 * i},40]]}}");
             File.WriteAllText(Path.Combine(dir, "map.json"),
-                "{\"maps\":[{\"gifPath\":\"" + planName + "\",\"slots\":[{\"key\":\"" + key + "\",\"points\":[[10,10],[50,10],[50,40],[10,40]]}]}]}");
+                "{\"maps\":[{\"gifPath\":\"" + planName + "\",\"slots\":[" + string.Join(",", slots) + "]}]}");
             Config.clientConfig.MapFilePath = Path.Combine(dir, "map.json");
         }
 
@@ -197,7 +203,22 @@ namespace PGS325Client.Tests
                 WaitFor(() => ((Bitmap)pbImg.BackgroundImage).GetPixel(30, 25).R < 220);
                 Assert.True(((Bitmap)pbImg.BackgroundImage).GetPixel(150, 70).R > 240, "plan not shown");
                 Assert.Equal(new Size(200, 100), pbImg.Size);
-            }, dir => WriteMapProject(dir, Mac + ".A0", "plan.gif", ImageFormat.Gif));
+
+                // At 1000% the plan outgrows the tab; a drag scrolls it as far as the pointer moves.
+                Call(f, "OnZoom", null, 1000);
+                Application.DoEvents();
+                var panel = (Panel)pbImg.Parent;
+                Point start = pbImg.PointToScreen(new Point(400, 300));
+                Call(f, "pbImg_MouseDown", pbImg, new MouseEventArgs(MouseButtons.Left, 1, 400, 300, 0));
+                foreach (int dx in new[] { 50, 60 })
+                {
+                    Thread.Sleep(100);
+                    Application.DoEvents();
+                    Point at = pbImg.PointToClient(new Point(start.X - dx, start.Y));
+                    Call(f, "pbImg_MouseMove", pbImg, new MouseEventArgs(MouseButtons.Left, 0, at.X, at.Y, 0));
+                }
+                Assert.Equal(-60, panel.AutoScrollPosition.X);
+            }, dir => WriteMapProject(dir, "plan.gif", ImageFormat.Gif, Mac + ".A0"));
         }
 
         [Fact]
