@@ -784,7 +784,9 @@ namespace PGS325Client
                 int imgW = opaque.Width;
                 int imgH = opaque.Height;
                 g.DrawImage(Properties.Resources.notverified, (imgW - bw) / 2, (imgH - h) / 2);
+                Image shown = picture.Image;
                 picture.Image = opaque;
+                shown.Dispose();
                 g.Dispose();
             };
             if (!IsDisposed)
