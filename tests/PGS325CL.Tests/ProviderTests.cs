@@ -38,6 +38,32 @@ namespace PGS325CL.Tests
         }
 
         [Fact]
+        public void AStartThatCannotOpenIsNotCounted()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pgs-db-" + Guid.NewGuid().ToString("N"));
+            Config.agentConfig.DatabaseDir = dir;
+            var controllers = new SQLiteControllerProvider("data source=pgs.db");
+            // the folder is missing, so the connection does not open
+            Assert.Empty(controllers.GetAllDevices());
+
+            Directory.CreateDirectory(dir);
+            controllers.MigrateDB();
+            controllers.AddOrUpdateDevice(new ControllerNode { ip = "10.0.0.5", mac = "a1b2" }, user);
+            // the outermost End closed the shared connection
+            Assert.Null(controllers.con);
+        }
+
+        [Fact]
+        public void AFailedQueryStillEndsItsConnection()
+        {
+            var controllers = new SQLiteControllerProvider(NewDatabase());
+            Assert.ThrowsAny<Exception>(() => controllers.RunNonQuery("DELETE FROM no_such_table"));
+            Assert.Null(controllers.con);
+            Assert.ThrowsAny<Exception>(() => controllers.RunScalar("SELECT id FROM no_such_table"));
+            Assert.Null(controllers.con);
+        }
+
+        [Fact]
         public void ControllersAreAddedFoundUpdatedAndTheCachedListRefreshed()
         {
             var provider = new SQLiteControllerProvider(NewDatabase());
@@ -76,6 +102,10 @@ namespace PGS325CL.Tests
             provider.AddOrUpdateScreen(screen, user);
             Assert.Equal(20, provider.GetAllScreens().Single(s => s.code == 3).lot_num);
             Assert.Equal(2, provider.GetAllScreens().Count);
+
+            // an unsaved screen logs nothing and leaves no connection open
+            provider.SetOnlineScreen(new ScreenNode(), user);
+            Assert.Null(provider.con);
         }
 
         [Fact]

@@ -297,12 +297,9 @@ namespace PGS325CL.Provider
             {
                 return _modified;
             }
-            // This setter ends with _modified true whatever value is assigned, so assigning false
-            // does not clear the flag.
             set
             {
                 _modified = value;
-                _modified = true;
             }
         }
         public DateTime insert_date

@@ -105,6 +105,8 @@ namespace PGS325CL.Provider
                 catch (Exception e)
                 {
                     SimpleLog.Log(e);
+                    // A failed start gets no End from its caller, so it is not counted.
+                    internalCounter--;
                     return false;
                 }
             }
@@ -185,11 +187,13 @@ namespace PGS325CL.Provider
             catch (Exception ex)
             {
                 SimpleLog.Log(ex);
-                // The retry runs on a new connection that is never closed, and a second failure
+                // The retry runs on a new connection that is closed after it, and a second failure
                 // propagates. If GetCommand itself threw, command is null here.
-                command.Connection = new SQLiteConnection(ConnectionString);
-                command.Connection.Open();
-                return command.ExecuteNonQuery();
+                using (command.Connection = new SQLiteConnection(ConnectionString))
+                {
+                    command.Connection.Open();
+                    return command.ExecuteNonQuery();
+                }
             }
         }
         public object ExecuteScalar(string qry, List<KeyValuePair<string, object>> parameters)
@@ -205,9 +209,11 @@ namespace PGS325CL.Provider
             catch (Exception e)
             {
                 SimpleLog.Log(e);
-                command.Connection = new SQLiteConnection(ConnectionString);
-                command.Connection.Open();
-                return command.ExecuteScalar();
+                using (command.Connection = new SQLiteConnection(ConnectionString))
+                {
+                    command.Connection.Open();
+                    return command.ExecuteScalar();
+                }
             }
         }
         public DataSet ExecuteDataset(string qry, List<KeyValuePair<string, object>> parameters)
@@ -248,7 +254,8 @@ namespace PGS325CL.Provider
                 SimpleLog.Log(e);
                 command.Connection = new SQLiteConnection(ConnectionString);
                 command.Connection.Open();
-                reader = command.ExecuteReader();
+                // Closing this reader closes the retry's own connection too.
+                reader = command.ExecuteReader(CommandBehavior.CloseConnection);
                 return reader;
             }
         }
@@ -299,9 +306,14 @@ namespace PGS325CL.Provider
                 return 0;
             }
             List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
-            int result = ExecuteNonQuery(qryStatment, parameters);
-            EndSQLiteConnection();
-            return result;
+            try
+            {
+                return ExecuteNonQuery(qryStatment, parameters);
+            }
+            finally
+            {
+                EndSQLiteConnection();
+            }
         }
         public object RunScalar(string qryStatment)
         {
@@ -310,9 +322,14 @@ namespace PGS325CL.Provider
                 return null;
             }
             List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
-            object result = ExecuteScalar(qryStatment, parameters);
-            EndSQLiteConnection();
-            return result;
+            try
+            {
+                return ExecuteScalar(qryStatment, parameters);
+            }
+            finally
+            {
+                EndSQLiteConnection();
+            }
         }
         void LogTime_Start()
         {
@@ -326,7 +343,8 @@ namespace PGS325CL.Provider
         }
         /// <summary>
         /// Creates the schema only when the database file does not exist yet. Existing files are
-        /// never upgraded. The file is created when the connection opens, before the schema runs.
+        /// never upgraded. The file is created when the connection opens, before the schema runs,
+        /// and is removed again when the schema fails.
         /// </summary>
         public void MigrateDB()
         {
@@ -354,7 +372,12 @@ namespace PGS325CL.Provider
             catch (Exception ex)
             {
                 SimpleLog.Log(ex);
-
+                // Only the schema of a new file throws here with the connection open.
+                if (con != null)
+                {
+                    EndSQLiteConnection();
+                    File.Delete(ConnectionStringPath);
+                }
             }
         }
     }

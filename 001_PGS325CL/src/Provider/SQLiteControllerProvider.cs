@@ -242,9 +242,10 @@ namespace PGS325CL.Provider
                 return;
             }
             // An unsaved device has no id to log against, so nothing is written. This check runs
-            // after the connection is opened, and this early return does not close it.
+            // after the connection is opened, so this early return closes it.
             if (device.IsNew)
             {
+                EndSQLiteConnection();
                 return;
             }
             string sql = @"

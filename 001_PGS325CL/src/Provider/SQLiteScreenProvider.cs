@@ -187,8 +187,7 @@ namespace PGS325CL.Provider
         }
 
         /// <summary>
-        /// Logs the screen's current online value as an event row. Unsaved screens are skipped, and
-        /// that early return leaves the opened connection unclosed.
+        /// Logs the screen's current online value as an event row. Unsaved screens are skipped.
         /// </summary>
         public void SetOnlineScreen(ScreenNode screen, UserNode authUser)
         {
@@ -198,6 +197,7 @@ namespace PGS325CL.Provider
             }
             if (screen.IsNew)
             {
+                EndSQLiteConnection();
                 return;
             }
             string sql = @"

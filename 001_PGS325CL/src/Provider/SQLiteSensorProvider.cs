@@ -195,8 +195,7 @@ namespace PGS325CL.Provider
 
         /// <summary>
         /// Appends an online and occupancy event for the sensor. The latest event per sensor is
-        /// what GetRecentStatesByControllerMac reads. Unsaved sensors are skipped without closing
-        /// the connection.
+        /// what GetRecentStatesByControllerMac reads. Unsaved sensors are skipped.
         /// </summary>
         public void SetOnlineUltrasonic(SensorNode sensor, UserNode authUser)
         {
@@ -206,6 +205,7 @@ namespace PGS325CL.Provider
             }
             if (sensor.IsNew)
             {
+                EndSQLiteConnection();
                 return;
             }
             string sql = @"

@@ -149,6 +149,7 @@ namespace PGS325CL.Screen
 
             string imagePath = currentBoxSlideMap.box.info.ImagePath;
             image.Save(imagePath, ImageFormat.Png);
+            image.Dispose();
 
             SimpleLog.Log("Session: Program.Prepared(" + currentBoxSlideMap.box.info.Status + ")", SimpleLog.Severity.Info, true);
             screen.UploadFile(currentBoxSlideMap.box.displayCode, currentBoxSlideMap.box.info.ImagePath);
