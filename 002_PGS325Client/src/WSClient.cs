@@ -115,6 +115,8 @@ namespace PGS325Client
             switch (cmd)
             {
                 case "login":
+                    // A refused login leaves no token, so no state is asked with the old one.
+                    authtoken = "";
                     KeepAuthtokenAndVerification(res.authtoken);
                     BizObject.CurrentUser = new UserNode(user, password, permission);
                     sessionsDic.Remove(res.session_id);

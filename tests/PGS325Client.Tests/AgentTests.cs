@@ -165,5 +165,28 @@ namespace PGS325Client.Tests
             Assert.True(relogin.WaitOne(Wait));
             client.Disconnect();
         }
+
+        [Fact]
+        public void ARefusedReloginKeepsNoOldToken()
+        {
+            var client = Connect("secret");
+            client.OnRelogin += (req, res) => client.Login(client.User, client.Password);
+            client.Disconnect();
+            agent.Stop();
+            settings.users[0].password = "changed";
+            agent = new AgentServer();
+            agent.Start($"ws://127.0.0.1:{port}/pgs", settings);
+
+            var refused = new ManualResetEvent(false);
+            client.OnLoggedIn += (req, res) => refused.Set();
+            client.Connect();
+            Assert.True(refused.WaitOne(Wait));
+            Thread.Sleep(500);
+            long dials = client.DialCount;
+            Thread.Sleep(500);
+            Assert.False(client.IsAuthenticated);
+            Assert.Equal(dials, client.DialCount);
+            client.Disconnect();
+        }
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -44,15 +45,23 @@ namespace PGS325Client.Tests
 
                 using (var studio = new FrmReportStudio(main))
                 {
+                    handle = studio.Handle; // the editor's breath reaches a studio with a handle
                     ((TextBox)Get(studio, "txbSlideName")).Text = "Level 1";
                     Click(studio, "btnAddSlide_Click");
                     Click(studio, "btnAddSensors_Click");
                     Click(studio, "btnAddSensors_Click");
-                    ((CtrlDisplayBox)Get(studio, "ctrlBox")).SetData(new DisplayBox { displayCode = "SCR1", purpose = "P1", direction = "Left", width = 64, height = 16 });
+                    var ctrlBox = (CtrlDisplayBox)Get(studio, "ctrlBox");
+                    ctrlBox.SetData(new DisplayBox { displayCode = "SCR1", purpose = "P1", direction = "Left", width = 64, height = 16 });
+                    Click(studio, "btnAddBox_Click");
+                    // typing the next box, past the editor's 1 s breath, leaves the added one alone
+                    ((TextBox)Get(ctrlBox, "txbScreenCode")).Text = "SCR2";
+                    for (DateTime until = DateTime.Now.AddMilliseconds(1500); DateTime.Now < until; Thread.Sleep(20))
+                        Application.DoEvents();
                     Click(studio, "btnAddBox_Click");
                     Click(studio, "btnSave_Click");
                 }
                 Assert.Single(main.MasterReporter.FindBoxesByDisplayCode("SCR1"));
+                Assert.Single(main.MasterReporter.FindBoxesByDisplayCode("SCR2"));
             }
 
             var reporter = new Reporter();
@@ -60,7 +69,8 @@ namespace PGS325Client.Tests
             var slide = Assert.Single(reporter.MasterReport.slides);
             Assert.Equal("Level 1", slide.name);
             Assert.Equal(new[] { mac + ".A0", mac + ".B20" }, slide.sensors);
-            var box = Assert.Single(slide.boxes);
+            Assert.Equal(2, slide.boxes.Count);
+            var box = slide.boxes[0];
             Assert.Equal("SCR1", box.displayCode);
             Assert.Equal(64, box.width);
             Assert.False(string.IsNullOrEmpty(box.boxGuid));
@@ -75,7 +85,9 @@ namespace PGS325Client.Tests
             {
                 ((TextBox)Get(studio, "txbSlideName")).Text = "S";
                 Click(studio, "btnAddSlide_Click");
-                ((CtrlDisplayBox)Get(studio, "ctrlBox")).ClearData();
+                var ctrlBox = (CtrlDisplayBox)Get(studio, "ctrlBox");
+                ctrlBox.ClearData();
+                Call(ctrlBox, "btnView_Click", null, EventArgs.Empty);
                 Click(studio, "btnAddBox_Click");
                 Assert.Equal("Type a screen code first.", ((Label)Get(studio, "lblStatus")).Text);
                 Click(studio, "btnAddSensors_Click");

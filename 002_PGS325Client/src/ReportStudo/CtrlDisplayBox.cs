@@ -20,6 +20,7 @@ namespace PGS325Client.ReportStudo
         private void btnView_Click(object sender, EventArgs e)
         {
             var box = GetData();
+            if (box == null) return;
             var img = Reporter.RenderBox(7173, box, 1);
             pbScreen.BackgroundImage = img;
         }

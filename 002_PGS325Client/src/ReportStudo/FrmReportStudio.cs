@@ -238,7 +238,8 @@ namespace PGS325Client
                 return;
             }
             slide.boxes.Add(box);
-            RefreshBoxes(slide.boxes.Count - 1);
+            // Nothing stays selected, so what is typed next is a new box, not an edit of this one.
+            RefreshBoxes(-1);
             lblStatus.Text = $"Box for screen '{box.displayCode}' added.";
         }
 
