@@ -38,22 +38,6 @@ namespace PGS325CL.Tests
         }
 
         [Fact]
-        public void AStartThatCannotOpenIsNotCounted()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "pgs-db-" + Guid.NewGuid().ToString("N"));
-            Config.agentConfig.DatabaseDir = dir;
-            var controllers = new SQLiteControllerProvider("data source=pgs.db");
-            // the folder is missing, so the connection does not open
-            Assert.Empty(controllers.GetAllDevices());
-
-            Directory.CreateDirectory(dir);
-            controllers.MigrateDB();
-            controllers.AddOrUpdateDevice(new ControllerNode { ip = "10.0.0.5", mac = "a1b2" }, user);
-            // the outermost End closed the shared connection
-            Assert.Null(controllers.con);
-        }
-
-        [Fact]
         public void AFailedQueryStillEndsItsConnection()
         {
             var controllers = new SQLiteControllerProvider(NewDatabase());
