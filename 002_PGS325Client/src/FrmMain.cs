@@ -598,25 +598,25 @@ namespace PGS325Client
                 // draw header
                 using (Graphics graphicsImage = Graphics.FromImage(img))
                 {
-                    Pen redPen = new Pen(System.Drawing.Color.Red);
-                    Pen greenPen = new Pen(System.Drawing.Color.Green);
-                    Pen blackPen = new Pen(System.Drawing.Color.Black);
-                    Pen yellowPen = new Pen(System.Drawing.Color.FromArgb(236, 184, 66), 2);
-                    Pen whitePen = new Pen(System.Drawing.Color.White, 2);
+                    using Pen redPen = new Pen(System.Drawing.Color.Red);
+                    using Pen greenPen = new Pen(System.Drawing.Color.Green);
+                    using Pen blackPen = new Pen(System.Drawing.Color.Black);
+                    using Pen yellowPen = new Pen(System.Drawing.Color.FromArgb(236, 184, 66), 2);
+                    using Pen whitePen = new Pen(System.Drawing.Color.White, 2);
 
-                    SolidBrush redBrush = new SolidBrush(System.Drawing.Color.Red);
-                    SolidBrush greenBrush = new SolidBrush(System.Drawing.Color.Green);
-                    SolidBrush blackBrush = new SolidBrush(System.Drawing.Color.Black);
-                    SolidBrush whiteBrush = new SolidBrush(System.Drawing.Color.White);
-                    Brush hatchBrush = new TextureBrush(Properties.Resources.ground);
+                    using SolidBrush redBrush = new SolidBrush(System.Drawing.Color.Red);
+                    using SolidBrush greenBrush = new SolidBrush(System.Drawing.Color.Green);
+                    using SolidBrush blackBrush = new SolidBrush(System.Drawing.Color.Black);
+                    using SolidBrush whiteBrush = new SolidBrush(System.Drawing.Color.White);
+                    using Brush hatchBrush = new TextureBrush(Properties.Resources.ground);
 
                     Rectangle bg = new Rectangle(0, 0, picture.Width, picture.Height);
                     graphicsImage.FillRectangle(hatchBrush, bg);
 
                     // The font scales with picture height: 500 px gives 9.5 px text and 1000 px
                     // gives 19 px.
-                    Font drawFont = new Font(new FontFamily("Arial"), 9.5f * (picture.Height / 500f), FontStyle.Regular, GraphicsUnit.Pixel);
-                    SolidBrush drawBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 255, 255));
+                    using Font drawFont = new Font(new FontFamily("Arial"), 9.5f * (picture.Height / 500f), FontStyle.Regular, GraphicsUnit.Pixel);
+                    using SolidBrush drawBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 255, 255));
 
                     byte[] stateBin = Utils.hexString2Byte(stateBytes);
                     int[] occupied = Utils.getValueByBit(stateBin.Take(20).ToArray());
@@ -689,7 +689,7 @@ namespace PGS325Client
                         graphicsImage.DrawLine(yellowPen, ((x + slotWidth) * iIHalf) + (x * iIFull), y - (int)(slotHeight * 0.075), ((x + slotWidth) * iIHalf) + (x * iIFull), y + (int)(slotHeight * 0.15));
                         Rectangle textRect = new Rectangle((x * iIHalf) + (x - slotWidth) * iIFull, y, slotWidth + (slotWidth / 4), slotHeight);
                         graphicsImage.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                        StringFormat drawFormat = new StringFormat();
+                        using StringFormat drawFormat = new StringFormat();
                         drawFormat.LineAlignment = StringAlignment.Center;
                         drawFormat.Alignment = StringAlignment.Far;
 

@@ -12,7 +12,7 @@ namespace PGS325Client
     public class WSClient
     {
         #region session
-        Dictionary<string, PGSProtocol> sessionsDic = new Dictionary<string, PGSProtocol>();
+        IDictionary<string, PGSProtocol> sessionsDic = new System.Collections.Concurrent.ConcurrentDictionary<string, PGSProtocol>();
         #endregion
         public string authtoken = "";
         public long permission = 0x00;

@@ -22,7 +22,9 @@ namespace PGS325Client.ReportStudo
             var box = GetData();
             if (box == null) return;
             var img = Reporter.RenderBox(7173, box, 1);
+            Image shown = pbScreen.BackgroundImage;
             pbScreen.BackgroundImage = img;
+            shown?.Dispose();
         }
 
         public void SetData(DisplayBox box)
@@ -39,7 +41,9 @@ namespace PGS325Client.ReportStudo
             this.txbHeight.Text = box.height.ToString();
 
             var img = Reporter.RenderBox(7173, box, 1);
+            Image shown = pbScreen.BackgroundImage;
             pbScreen.BackgroundImage = img;
+            shown?.Dispose();
         }
         public void ClearData()
         {
@@ -51,7 +55,9 @@ namespace PGS325Client.ReportStudo
             txbHeight.Text = "";
             txbFontName.Text = "";
             txbFontSize.Text = "";
+            Image shown = pbScreen.BackgroundImage;
             pbScreen.BackgroundImage = (Image)resources.GetObject("pbScreen.BackgroundImage");
+            shown?.Dispose();
         }
 
         public DisplayBox GetData()
