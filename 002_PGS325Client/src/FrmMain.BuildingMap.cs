@@ -26,7 +26,7 @@ namespace PGS325Client
             mapQueue.Start(true);
             zoom = Config.clientConfig.MapZoom;
             // The slider works in percent, so zoom 1.25 shows as 125.
-            silderZoom.Value = (int)(zoom * 100);
+            sliderZoom.Value = (int)(zoom * 100);
 
             SimpleLog.Log($"Load as built project({Config.clientConfig.MapFilePath}).");
             MapProject proj = MapProject.OpenProject(Config.clientConfig.MapFilePath);
@@ -43,7 +43,7 @@ namespace PGS325Client
 
             Throttling.OnBreath += OnBuildingMapChanged;
             OnStateReported += OnStateReported_Map;
-            silderZoom.SliderChanged += OnZoom;
+            sliderZoom.SliderChanged += OnZoom;
             pbImg.Paint += pbImg_Paint;
             pbImg.MouseDown += pbImg_MouseDown;
             pbImg.MouseMove += pbImg_MouseMove;
@@ -136,7 +136,7 @@ namespace PGS325Client
                 }
             }
         }
-        private void DrawLocations(Graphics graphicsX)
+        private void DrawLocations(Graphics graphics)
         {
             lock (toDrawLocs)
             {

@@ -61,7 +61,7 @@ namespace PGS325Client
         private System.Windows.Forms.PictureBox pbImg;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel2;
-        private PGS325CL.Slider silderZoom;
+        private PGS325CL.Slider sliderZoom;
         private System.Windows.Forms.ToolStripButton tsbtnReportSimulate;
         private System.Windows.Forms.ToolStripButton tsbtnPostoMotorSimulate;
 
@@ -132,7 +132,7 @@ namespace PGS325Client
             this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
             this.imgPanel = new System.Windows.Forms.Panel();
             this.pbImg = new System.Windows.Forms.PictureBox();
-            this.silderZoom = new PGS325CL.Slider();
+            this.sliderZoom = new PGS325CL.Slider();
             this.tpLicense = new System.Windows.Forms.TabPage();
             this.tableLayoutPanel4 = new System.Windows.Forms.TableLayoutPanel();
             this.ctrlLicense = new CtrlLicense();
@@ -585,7 +585,7 @@ namespace PGS325Client
             this.tableLayoutPanel2.ColumnCount = 1;
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanel2.Controls.Add(this.imgPanel, 0, 1);
-            this.tableLayoutPanel2.Controls.Add(this.silderZoom, 0, 0);
+            this.tableLayoutPanel2.Controls.Add(this.sliderZoom, 0, 0);
             this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel2.Location = new System.Drawing.Point(0, 0);
             this.tableLayoutPanel2.Name = "tableLayoutPanel2";
@@ -615,15 +615,15 @@ namespace PGS325Client
             this.pbImg.TabIndex = 0;
             this.pbImg.TabStop = false;
             // 
-            // silderZoom
+            // sliderZoom
             // 
-            this.silderZoom.BackColor = System.Drawing.Color.Transparent;
-            this.silderZoom.Location = new System.Drawing.Point(3, 3);
-            this.silderZoom.Name = "silderZoom";
-            this.silderZoom.Size = new System.Drawing.Size(461, 58);
-            this.silderZoom.TabIndex = 1;
-            this.silderZoom.TabStop = false;
-            this.silderZoom.Text = "slider1";
+            this.sliderZoom.BackColor = System.Drawing.Color.Transparent;
+            this.sliderZoom.Location = new System.Drawing.Point(3, 3);
+            this.sliderZoom.Name = "sliderZoom";
+            this.sliderZoom.Size = new System.Drawing.Size(461, 58);
+            this.sliderZoom.TabIndex = 1;
+            this.sliderZoom.TabStop = false;
+            this.sliderZoom.Text = "slider1";
             // 
             // tpLicense
             // 

@@ -36,10 +36,10 @@ namespace PGS325Client
         }
         private void AttachEventHandlers()
         {
-            slotsPanel.MouseDown += Panel1_MouseDown;
-            slotsPanel.MouseMove += Panel1_MouseMove;
-            slotsPanel.MouseUp += Panel1_MouseUp;
-            slotsPanel.Paint += Panel1_Paint;
+            slotsPanel.MouseDown += slotsPanel_MouseDown;
+            slotsPanel.MouseMove += slotsPanel_MouseMove;
+            slotsPanel.MouseUp += slotsPanel_MouseUp;
+            slotsPanel.Paint += slotsPanel_Paint;
         }
 
         private void ClearSelection()
@@ -135,7 +135,7 @@ namespace PGS325Client
         // Slot events
         // ────────────────────────────────────────────────────────────────────────
 
-        private void Panel1_MouseDown(object sender, MouseEventArgs e)
+        private void slotsPanel_MouseDown(object sender, MouseEventArgs e)
         {
             // Selection is admin-only, and other users' clicks are ignored.
             if (!BizObject.IsAuthoAdmin)
@@ -168,7 +168,7 @@ namespace PGS325Client
             slotsPanel.Capture = true;
         }
 
-        private void Panel1_MouseMove(object sender, MouseEventArgs e)
+        private void slotsPanel_MouseMove(object sender, MouseEventArgs e)
         {
             if (!BizObject.IsAuthoAdmin)
                 return;
@@ -187,7 +187,7 @@ namespace PGS325Client
             slotsPanel.Invalidate(); // re-draw to show selection rect
         }
 
-        private void Panel1_MouseUp(object sender, MouseEventArgs e)
+        private void slotsPanel_MouseUp(object sender, MouseEventArgs e)
         {
             if (!BizObject.IsAuthoAdmin)
                 return;
@@ -235,7 +235,7 @@ namespace PGS325Client
             slotsPanel.Invalidate(); // re-draw to clear selection rect
         }
 
-        private void Panel1_Paint(object sender, PaintEventArgs e)
+        private void slotsPanel_Paint(object sender, PaintEventArgs e)
         {
             if (slots.Count() <= 0)
                 return;

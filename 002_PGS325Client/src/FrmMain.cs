@@ -465,24 +465,24 @@ namespace PGS325Client
                     if (matchState != null && matchState.Success)
                     {
                         string stateBytes = matchState.Groups[1].Value;
-                        string reqId = matchState.Groups[2].Value;
-                        string wmgOsver = matchState.Groups[3].Value;
+                        string mac = matchState.Groups[2].Value;
+                        string ip = matchState.Groups[3].Value;
 
                         byte[] stateBin = Utils.hexString2Byte(stateBytes);
                         // The first 20 bytes and the next 20 bytes each give one bit per bay. The
                         // loop reads 160 entries from each block, which is 20 × 8.
-                        int[] occupied = Utils.getValueByBit(stateBin.Take(20).ToArray());
-                        int[] online = Utils.getValueByBit(stateBin.Skip(20).Take(20).ToArray());
+                        int[] online = Utils.getValueByBit(stateBin.Take(20).ToArray());
+                        int[] occupied = Utils.getValueByBit(stateBin.Skip(20).Take(20).ToArray());
 
-                        for (int slotState = 0; slotState < 160; slotState++)
+                        for (int slotIndex = 0; slotIndex < 160; slotIndex++)
                         {
-                            // The sensor key is '<second field>.<encoded slot name>'. Bays without
-                            // a matching reporter sensor are left out of the list.
-                            string controllerSlot = $"{reqId}.{SensorNode.EncodeSlotName(slotState)}";
+                            // The sensor key is '<mac>.<encoded slot name>'. Bays without a
+                            // matching reporter sensor are left out of the list.
+                            string controllerSlot = $"{mac}.{SensorNode.EncodeSlotName(slotIndex)}";
                             var snr = reporter.FindSensor(controllerSlot);
                             if (snr != null) {
-                                bool isOnline = occupied[slotState] == 1;
-                                bool isOccupied =  online[slotState] == 1;
+                                bool isOnline = online[slotIndex] == 1;
+                                bool isOccupied = occupied[slotIndex] == 1;
 
                                 snr.isOnline = isOnline;
                                 snr.isOccupied = isOccupied;
@@ -619,8 +619,8 @@ namespace PGS325Client
                     using SolidBrush drawBrush = new SolidBrush(System.Drawing.Color.FromArgb(255, 255, 255));
 
                     byte[] stateBin = Utils.hexString2Byte(stateBytes);
-                    int[] occupied = Utils.getValueByBit(stateBin.Take(20).ToArray());
-                    int[] online = Utils.getValueByBit(stateBin.Skip(20).Take(20).ToArray());
+                    int[] online = Utils.getValueByBit(stateBin.Take(20).ToArray());
+                    int[] occupied = Utils.getValueByBit(stateBin.Skip(20).Take(20).ToArray());
 
                     // Define the dimensions for the plot
                     int slotWidth = picture.Width / 21;
@@ -646,11 +646,11 @@ namespace PGS325Client
 
                     for (int i = 0; i < 160; ++i)
                     {
-                        int row = i / 32 + 1; // Each // represents 32 devices. 5 Rows.
+                        int row = i / 32 + 1; // Each row represents 32 devices. 5 rows.
                         int key = i % 32;
 
-                        int zoomS = occupied[i];
-                        int zoomF = online[i];
+                        int onlineBit = online[i];
+                        int occupiedBit = occupied[i];
 
                         int iRow = row - 1;
                         // Each 32-bay row splits into two 16-bay blocks, upper and lower by key /
@@ -699,13 +699,13 @@ namespace PGS325Client
                         // A bit from the second 20 bytes draws red and wins over a bit from the
                         // first 20 bytes, which draws green. A bay with neither bit gets no inner
                         // rectangle and is not added to slots, so it cannot be selected.
-                        if (zoomF == 1)
+                        if (occupiedBit == 1)
                         {
                             Rectangle iRect = new Rectangle((x + innerX) * iIHalf + (x + slotWidth - (innerX + innerW)) * iIFull, y + innerY, innerW, innerH);
                             graphicsImage.FillRectangle(redBrush, iRect);
                             slots.Add(new SlotInfo(iRect, slotName));
                         }
-                        else if (zoomS == 1)
+                        else if (onlineBit == 1)
                         {
                             Rectangle iRect = new Rectangle((x + innerX) * iIHalf + (x + slotWidth - (innerX + innerW)) * iIFull, y + innerY, innerW, innerH);
                             graphicsImage.FillRectangle(greenBrush, iRect);
