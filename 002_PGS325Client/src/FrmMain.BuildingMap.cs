@@ -177,7 +177,7 @@ namespace PGS325Client
         private void pbImg_MouseDown(object sender, MouseEventArgs e)
         {
             lock(mouseEvents) {
-                Panel p = (Panel)(object)pbImg.Parent;
+                Panel p = (Panel)pbImg.Parent;
                 if (e.Button == MouseButtons.Left)
                 {
                     isDragging = true;
@@ -192,7 +192,7 @@ namespace PGS325Client
         private void pbImg_MouseUp(object sender, MouseEventArgs e)
         {
             lock(mouseEvents) {
-                Panel p = (Panel)(object)pbImg.Parent;
+                Panel p = (Panel)pbImg.Parent;
                 if (e.Button == MouseButtons.Left)
                 {
                     isDragging = false;
@@ -208,7 +208,7 @@ namespace PGS325Client
                 if (!scrollElapsing.TimeElapsed())
                     return;
 
-                Panel p = (Panel)(object)pbImg.Parent;
+                Panel p = (Panel)pbImg.Parent;
                 if (isDragging)
                 {
                     Point currentScreenPoint = pbImg.PointToScreen(e.Location);

@@ -281,8 +281,8 @@ namespace PGS325Client
                 tslbDownSize.Text = $"{session.MessagesSize / 1024f:#,###.##}kb";
                 tslbUpCount.Text = $"{session.DialCount}";
                 tslbUpSize.Text = $"{session.DialSize / 1024f:#,###.##}kb";
-                tslblFromTime.Text = $"{WSClient.startTime.ToString("dd-MMM-yyyy HH:mm:ss")}";
-                tslblToTime.Text = $"{DateTime.Now.ToString("dd-MMM-yyyy HH:mm:ss")}";
+                tslblFromTime.Text = WSClient.startTime.ToString("dd-MMM-yyyy HH:mm:ss");
+                tslblToTime.Text = DateTime.Now.ToString("dd-MMM-yyyy HH:mm:ss");
                 tslblLogin.Text = $"{session.User}";
             }
         }
@@ -954,7 +954,7 @@ namespace PGS325Client
             allText.AppendLine("------------");
             foreach (var item in screensList)
             {
-                allText.AppendLine($"{item.Text}");
+                allText.AppendLine(item.Text);
             }
 
             FrmCopy copyFrm = new FrmCopy();

@@ -160,7 +160,7 @@ namespace PGS325Client
 
             PGSProtocol proto = new PGSProtocol();
             proto.session_id = Guid.NewGuid().ToString();
-            proto.authtoken = authtoken; ;
+            proto.authtoken = authtoken;
 
             sessionsDic.Add(proto.session_id, proto);
 
@@ -384,7 +384,7 @@ namespace PGS325Client
             if (heartBeatTimer != null) return;
 
             long beatStep = 3; //sec
-            heartBeatTimer = new System.Timers.Timer(beatStep * 1000);                        ;
+            heartBeatTimer = new System.Timers.Timer(beatStep * 1000);
             heartBeatTimer.Elapsed += (source, arg) =>
             {
                 if (!IsConnected)
@@ -462,7 +462,7 @@ namespace PGS325Client
 
             PGSProtocol proto = new PGSProtocol();
             proto.session_id = Guid.NewGuid().ToString();
-            proto.authtoken = authtoken; ;
+            proto.authtoken = authtoken;
 
             sessionsDic.Add(proto.session_id, proto);
 

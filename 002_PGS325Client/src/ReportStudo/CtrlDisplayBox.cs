@@ -66,7 +66,7 @@ namespace PGS325Client.ReportStudo
             var data = new DisplayBox() 
             {
                 displayCode = txbScreenCode.Text, 
-                boxCode = string.IsNullOrEmpty(txbBoxId.Text) ? $"{Common.identifier()}" : txbBoxId.Text,
+                boxCode = string.IsNullOrEmpty(txbBoxId.Text) ? Common.identifier() : txbBoxId.Text,
                 purpose = cbPurpose.Text, 
                 direction = cbDirection.Text,
                 purposeFont = new BoxFont(txbFontName.Text, txbFontSize.Text, "bold"),
