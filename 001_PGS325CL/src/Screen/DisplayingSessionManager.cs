@@ -310,11 +310,11 @@ namespace PGS325CL.Screen
                 return fileName;
             }
 
-            // 1. Separate extension
+            // Separate extension
             string nameWithoutExt = Path.GetFileNameWithoutExtension(fileName);
             string ext = Path.GetExtension(fileName);
 
-            // 2. Split by underscore
+            // Split by underscore
             string[] parts = nameWithoutExt.Split('_');
 
             if (parts.Length < 3)
@@ -324,7 +324,7 @@ namespace PGS325CL.Screen
             string middle = parts[1];   // MMMMMMMMMMMMMM
             string oldNumStr = parts[2]; // NNN
 
-            // 3. Parse NNN as a number
+            // Parse NNN as a number
             if (!int.TryParse(oldNumStr, out int oldNum))
                 return fileName;
 
@@ -333,10 +333,10 @@ namespace PGS325CL.Screen
             // fail.
             oldNum %= 16;
 
-            // 5. Format: keep the original number of digits
+            // Format: keep the original number of digits
             string newNumStr = oldNum.ToString("D"+oldNumStr.Length);
 
-            // 6. Rebuild
+            // Rebuild
             return prefix + "_" + middle + "_" + newNumStr + ext;
         }
 
